@@ -170,7 +170,9 @@ public static class Program
             Console.WriteLine("  " + line.Key.name + ": " + line.Value);
             changed.Add(line.Key.name);
         }
-        foreach (GameObject gone in shown.Keys.Where(o => !now.ContainsKey(o)))
+        // a gone object's children go with it unsaid
+        bool isGone(GameObject o) => o != null && shown.ContainsKey(o) && !now.ContainsKey(o);
+        foreach (GameObject gone in shown.Keys.Where(o => isGone(o) && !isGone(o.transform.parent?.gameObject)))
         {
             Console.WriteLine("  " + gone.name + ": gone");
             changed.Add(gone.name);
@@ -250,7 +252,7 @@ public static class Program
         }
         string month = digit("mm") + digit("m");
         if (month == "")
-            month = digit("disp_month");
+            month = digit("disp_month").Replace("E_m", "");
         return $"{digit("yyyy")}{digit("yyy")}{digit("yy")}{digit("y")}-{month}-{digit("dd")}{digit("d")} {digit("hh")}{digit("h")}:{digit("nn")}{digit("n")}";
     }
 }
