@@ -145,7 +145,9 @@ public static class Scene
     {
         GameObject setting = poster("poster_setting", typeof(poster_setting));
         poster_setting handler = setting.GetComponent<poster_setting>();
+        // the prefab is laid out for a portrait screen
         GameObject panels = ui("panels", setting);
+        panels.transform.localPosition = new Vector3(0, 121, 0);
         foreach (string label in new[] { "Text_Switch_proper", "Text_ti_LatLong", "Text_Switch_locate", "Text_Switch_locate_note",
             "Text_Scroller_LatLong", "Text_Scroller_Lat", "Text_Scroller_Long", "Text_ListHead_CIty", "Text_ListHead_Lat", "Text_ListHead_Long" })
             ui(label, panels, typeof(Text));
@@ -160,8 +162,9 @@ public static class Scene
         scrollerLat.OnDateChanged += date => handler.changeDateScroller_Lat();
         DateScroller scrollerLong = ui("DateScroller_Long", panels, typeof(DateScroller), typeof(CanvasGroup)).GetComponent<DateScroller>();
         scrollerLong.OnDateChanged += date => handler.changeDateScroller_Long();
-        ui("QR", setting, typeof(CanvasGroup));
+        ui("QR", setting, typeof(CanvasGroup)).transform.localPosition = new Vector3(120, -229, 0);
         GameObject langage = ui("langage", setting);
+        langage.transform.localPosition = new Vector3(-160, -193, 0);
         ui("Text_lang", langage, typeof(Text));
         foreach (string lang in new[] { "ja", "en" })
             button("btn_" + lang, langage, () => GameObject.Find("SystemMaster").GetComponent<SystemMaster>().changeLang(lang));

@@ -24,8 +24,9 @@ public abstract class AppTest : IDisposable
     }
 
     /// <summary>Starts the app (again, as after a restart) and runs its first frame.</summary>
-    protected static void Start(bool mobile = false)
+    protected void Start(bool mobile = false)
     {
+        PlayerPrefs.folder = prefs;
         Scene.Load(mobile);
         PlayerLoop.Frame(0.02f);
     }
@@ -34,9 +35,27 @@ public abstract class AppTest : IDisposable
     protected static void Do(string command)
     {
         Program.Run(command);
+        Settle();
+    }
+
+    /// <summary>A frame, then more until the plate stops turning.</summary>
+    protected static void Settle()
+    {
         PlayerLoop.Frame(0.02f);
         while (LeanTween.tweensRunning > 0)
             PlayerLoop.Frame(0.1f);
+    }
+
+    protected static clockmaster Clock => Get<clockmaster>("clockdisp");
+    protected static starplate Plate => Get<starplate>("starplate");
+
+    /// <summary>Steps the shown time to TARGET's year, month, day, hour and minute with the stepper.</summary>
+    protected static void StepTo(DateTime target)
+    {
+        foreach ((string field, Func<DateTime, int> part) in new (string, Func<DateTime, int>)[] {
+            ("year", d => d.Year), ("month", d => d.Month), ("day", d => d.Day), ("hour", d => d.Hour), ("min", d => d.Minute) })
+            while (part(Clock.date_app) != part(target))
+                Do((part(Clock.date_app) < part(target) ? "click up_" : "click dw_") + field);
     }
 
     protected static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
@@ -44,4 +63,10 @@ public abstract class AppTest : IDisposable
     protected static string Sprite(string name) => (Get<SpriteRenderer>(name)?.sprite ?? Get<UnityEngine.UI.Image>(name).sprite).name;
 
     protected static float Rotation(string name) => GameObject.Find(name).transform.localEulerAngles.z;
+
+    protected static Vector3 Position(string name) => GameObject.Find(name).transform.position;
+
+    protected static float Scale(string name) => GameObject.Find(name).transform.localScale.x;
+
+    protected static bool Shown(string name) => GameObject.Find(name) != null;
 }
