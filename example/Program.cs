@@ -61,7 +61,9 @@ public static class Program
                 Console.WriteLine("> " + line.Trim());
                 try
                 {
-                    Run(line);
+                    // commands joined by ";" come in the same frame, as a quick user's would
+                    foreach (string command in line.Split(';'))
+                        Run(command);
                     frame();
                     while (LeanTween.tweensRunning > 0 && !paused)
                         wait(0.016);
@@ -158,7 +160,7 @@ public static class Program
 
     /// <summary>One line for each active object that shows something.</summary>
     static Dictionary<GameObject, string> snapshot() =>
-        PlayerLoop.sceneObjects.Where(o => o.activeInHierarchy).Select(o => (o, Describe(o)))
+        PlayerLoop.sceneObjects.Where(o => o.activeInHierarchy).Select(o => (o, describe(o)))
             .Where(p => p.Item2 != "").ToDictionary(p => p.o, p => p.Item2);
 
     static void printChanges()
@@ -191,7 +193,7 @@ public static class Program
             throw new UserError("no active object " + name);
         foreach (GameObject obj in PlayerLoop.sceneObjects.Where(o => o.activeInHierarchy && (root == null || under(o, root))))
         {
-            string line = Describe(obj);
+            string line = describe(obj);
             if (line != "")
                 Console.WriteLine("  " + obj.name + ": " + line);
         }
@@ -208,7 +210,7 @@ public static class Program
     }
 
     /// <summary>What an object shows: sprite, text, rotation, position, scale, alpha, widget state.</summary>
-    public static string Describe(GameObject obj)
+    static string describe(GameObject obj)
     {
         List<string> parts = new List<string>();
         Transform t = obj.transform;

@@ -129,12 +129,14 @@ public class JobTests : AppTest
 
         Start();
         Assert.All(bodies, body => Assert.False(Shown(body)));
+        Do("click btn_planets");
+        Assert.All(bodies, body => Assert.True(Shown(body)));
         Do("click btn_setting");
         Do("switch Switch_proper");
-        Assert.All(bodies, body => Assert.True(Shown(body)));
+        Assert.False(Shown("SUN"));
         Do("click btn_close");
         Do("click btn_planets");
-        Assert.False(Shown("SUN"));
+        Assert.True(Shown("SUN"));
     }
 
     [Fact]
