@@ -71,7 +71,6 @@ namespace UnityEngine
             }
         }
 
-        public static bool HasKey(string key) => all.ContainsKey(key);
         public static string GetString(string key, string defaultValue = "") => all.TryGetValue(key, out string value) ? value : defaultValue;
         public static void SetString(string key, string value) => all[key] = value;
 

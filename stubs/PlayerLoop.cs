@@ -26,7 +26,6 @@ namespace UnityEngine
             objects.Clear();
             destroyQueue.Clear();
             LeanTween.clear();
-            Time.time = 0;
             buildThenWake(build);
         }
 
@@ -130,7 +129,6 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
-            Time.time += deltaTime;
             Component[] live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).Where(c => c.awoken).ToArray();
             foreach (Component component in live.Where(c => !c.started))
             {

@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 using Xunit;
 
 public class ClockTests : AppTest
@@ -12,5 +13,16 @@ public class ClockTests : AppTest
         Start();
         DateTime after = DateTime.Now;
         Assert.Contains(Program.ClockReading(), new[] { reading(before), reading(after) });
+    }
+
+    [Fact]
+    public void A_resume_redraws_the_plate_for_now()
+    {
+        Start();
+        float forNow = Rotation("plate_main");
+        GameObject.Find("plate_main").transform.localEulerAngles = new Vector3(0, 0, 0);
+        Do("pause");
+        Do("resume");
+        Assert.Equal(forNow, Rotation("plate_main"), 0.3f);
     }
 }
