@@ -129,7 +129,7 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
-            Component[] live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).Where(c => c.awoken).ToArray();
+            Component[] live = awakeComponents();
             foreach (Component component in live.Where(c => !c.started))
             {
                 component.started = true;
@@ -145,9 +145,12 @@ namespace UnityEngine
         /// <summary>The app goes to the background (true) or comes back (false).</summary>
         public static void Pause(bool paused)
         {
-            foreach (Component component in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).Where(c => c.awoken).ToArray())
+            foreach (Component component in awakeComponents())
                 Call(component, "OnApplicationPause", paused);
         }
+
+        static Component[] awakeComponents() =>
+            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).Where(c => c.awoken).ToArray();
 
         /// <summary>Calls a method of any access by name, with no argument or with VALUE; false when it has none.</summary>
         internal static bool Call(Component component, string name, object value = null)
