@@ -86,11 +86,9 @@ public class planets : MonoBehaviour
                 if (!SystemMaster.isMobile){
                     if (!btn_planets.activeSelf){
                         btn_planets.SetActive(true);
-                        // Reappearing data restores the chart only if the user has not hidden the
-                        // planets.
-                        if(visible_flag){
-                            gameObject.SetActive(true);
-                        }
+                        // The user's hide choice stays on the seven bodies (stateAct), so the
+                        // chart itself always comes back with the data.
+                        gameObject.SetActive(true);
                     }
                     stepper.GetComponent<digit_stepper>().stepperState("both");
                 }

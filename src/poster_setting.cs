@@ -64,8 +64,9 @@ public class poster_setting : MonoBehaviour {
         // int.Parse throws if the stored pref is missing or not an integer, which stops the rest
         // of Awake.
         inLong = int.Parse(SystemMaster.prefsArgs["plani_gio_long"]);
-        DateScroller_Lat.Date = new System.DateTime(inLat, 1, 1);
-        DateScroller_Long.Date = new System.DateTime(inLong, 1, 1);
+        // A scroller shows the years 1 and up, so a south or west value leaves it as it is.
+        if(inLat >= 1){ DateScroller_Lat.Date = new System.DateTime(inLat, 1, 1); }
+        if(inLong >= 1){ DateScroller_Long.Date = new System.DateTime(inLong, 1, 1); }
 
 
         //  +++++ テキスト作成 +++++

@@ -107,14 +107,18 @@ public class JobTests : AppTest
         Assert.InRange(declination("SUN"), -23.5f, -23.3f);
 
         StepTo(new DateTime(2028, 12, 31, 12, 0, 0));
+        Do("click btn_planets");
         Do("click up_year");
         Assert.False(Shown("planets"));
         Assert.False(Shown("btn_planets"));
         Assert.False(Shown("up_year"));
         Assert.ThrowsAny<Exception>(() => Program.Run("click up_year"));
         Do("click dw_year");
-        Assert.True(Shown("SUN"));
+        Assert.True(Shown("planets"));
+        Assert.False(Shown("SUN"));
         Assert.True(Shown("up_year"));
+        Do("click btn_planets");
+        Assert.True(Shown("SUN"));
     }
 
     /// <summary>The difference of two angles, folded into -180 to 180.</summary>
@@ -177,6 +181,13 @@ public class JobTests : AppTest
         Do("gps 35.2 130");
         Assert.Equal("digit0", Sprite("long_num1"));
         Assert.Equal("140", PlayerPrefs.GetString("plani_gio_long"));
+
+        Do("gps 40.7 -74");
+        Do("switch Switch_location");
+        Do("click btn_close");
+        Do("click btn_setting");
+        Assert.Equal("dir_w", Sprite("long_info"));
+        Assert.True(Shown("Switch_location"));
     }
 
     [Fact]
