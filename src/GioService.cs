@@ -41,6 +41,8 @@ public class GioService : MonoBehaviour {
 	//■■■■■■■■■■■■■■■■■■■■■■■■■
 	void Update() {
 		gio_standby = Input.location.isEnabledByUser;
+		// A device turned on after the start is followed while the saved state is on.
+		if(SystemMaster.prefsArgs["plani_gio_state"] == "on"){ startService(); }
 		if(isRunning && Input.location.status == LocationServiceStatus.Running){
 			int _long = (int)Math.Round(Input.location.lastData.longitude);
 			if(_long.ToString() != SystemMaster.prefsArgs["plani_gio_long"]){

@@ -1,7 +1,7 @@
 // Stand-in for TouchScript's gestures (TouchScript.Gestures and its TransformGestures): tap, and
 // the transform gestures that apply a user's move, scale or turn to their object. As the gesture
 // begins, StateChanged is raised before anything moves; the change is applied, StateChanged is
-// raised again, then the gesture completes. The host calls Tap, Drag, Pinch and Rotate.
+// raised again, and once more as the gesture ends with nothing further changed; then it completes. The host calls Tap, Drag, Pinch and Rotate.
 using System;
 using UnityEngine;
 
@@ -38,8 +38,13 @@ namespace TouchScript.Gestures.TransformGestures
             raiseStateChanged();
             change();
             raiseStateChanged();
+            ended();
+            raiseStateChanged();
             TransformCompleted?.Invoke(this, EventArgs.Empty);
         }
+
+        /// <summary>What the gesture clears as it ends.</summary>
+        protected virtual void ended() { }
     }
 
     public class TransformGesture : TransformGestureBase
@@ -51,8 +56,10 @@ namespace TouchScript.Gestures.TransformGestures
 
     public class PinnedTransformGesture : TransformGestureBase
     {
-        /// <summary>The last turn in degrees; zero while the gesture begins.</summary>
+        /// <summary>The last turn in degrees; zero while the gesture begins and as it ends.</summary>
         public float DeltaRotation { get; private set; }
+
+        protected override void ended() => DeltaRotation = 0;
 
         public void Rotate(float degrees)
         {
