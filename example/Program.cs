@@ -35,7 +35,8 @@ public static class Program
             string[] position = args[gps + 1].Split(',');
             Input.location.SetDevice(number(position[0]), number(position[1]));
         }
-        PlayerPrefs.folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "planisphere");
+        PlayerPrefs.folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData,
+            Environment.SpecialFolderOption.DoNotVerify), "planisphere");
 
         Scene.Load(args.Contains("--mobile"));
         frame();
@@ -68,7 +69,7 @@ public static class Program
                     while (LeanTween.tweensRunning > 0 && !paused)
                         wait(0.016);
                 }
-                catch (Exception e) when (e is UserError || e is FormatException || e is IndexOutOfRangeException)
+                catch (UserError e)
                 {
                     Console.WriteLine("error: " + e.Message);
                 }
@@ -87,45 +88,50 @@ public static class Program
     public static void Run(string line)
     {
         string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        switch (w[0])
+        string word(int i) => i < w.Length ? w[i] : throw new UserError("the command needs more words");
+        switch (word(0))
         {
-            case "click": target<IPointerClickHandler>(w[1]).OnPointerClick(); break;
-            case "press": target<IPointerDownHandler>(w[1]).OnPointerDown(); break;
-            case "release": target<IPointerUpHandler>(w[1]).OnPointerUp(); break;
-            case "enter": target<IPointerEnterHandler>(w[1]).OnPointerEnter(); break;
-            case "exit": target<IPointerExitHandler>(w[1]).OnPointerExit(); break;
-            case "tap": target<TapGesture>(w[1]).Tap(); break;
-            case "drag": target<TransformGesture>(w[1]).Drag(number(w[2]), number(w[3])); break;
-            case "pinch": target<TransformGesture>(w[1]).Pinch(number(w[2])); break;
-            case "rotate": target<PinnedTransformGesture>(w[1]).Rotate(number(w[2])); break;
+            case "click": target<IPointerClickHandler>(word(1)).OnPointerClick(); break;
+            case "press": target<IPointerDownHandler>(word(1)).OnPointerDown(); break;
+            case "release": target<IPointerUpHandler>(word(1)).OnPointerUp(); break;
+            case "enter": target<IPointerEnterHandler>(word(1)).OnPointerEnter(); break;
+            case "exit": target<IPointerExitHandler>(word(1)).OnPointerExit(); break;
+            case "tap": target<TapGesture>(word(1)).Tap(); break;
+            case "drag": target<TransformGesture>(word(1)).Drag(number(word(2)), number(word(3))); break;
+            case "pinch": target<TransformGesture>(word(1)).Pinch(number(word(2))); break;
+            case "rotate": target<PinnedTransformGesture>(word(1)).Rotate(number(word(2))); break;
             case "select":
-                ListCity list = target<ListCity>(w[1]);
-                int index = int.Parse(w[2]);
+                ListCity list = target<ListCity>(word(1));
+                int index = integer(word(2));
                 if (index < 0 || index >= list.DataSource.Count)
                     throw new UserError(w[1] + " has rows 0 to " + (list.DataSource.Count - 1));
                 list.Select(index);
                 break;
-            case "switch": target<Switch>(w[1]).OnPointerClick(); break;
+            case "switch": target<Switch>(word(1)).OnPointerClick(); break;
             case "scroll":
-                int year = int.Parse(w[2]);
-                if (year < 1 || year > 9999)
-                    throw new UserError("a scroller goes from 1 to 9999");
-                target<DateScroller>(w[1]).ScrollTo(new DateTime(year, 1, 1));
+                DateScroller scroller = target<DateScroller>(word(1));
+                int year = integer(word(2));
+                if (year < scroller.DateMin.Year || year > scroller.DateMax.Year)
+                    throw new UserError($"{w[1]} goes from {scroller.DateMin.Year} to {scroller.DateMax.Year}");
+                scroller.ScrollTo(new DateTime(year, 1, 1));
                 break;
             case "screen":
-                Screen.width = int.Parse(w[1]);
-                Screen.height = int.Parse(w[2]);
+                Screen.width = integer(word(1));
+                Screen.height = integer(word(2));
                 break;
-            case "gps": Input.location.SetDevice(number(w[1]), number(w[2])); break;
+            case "gps": Input.location.SetDevice(number(word(1)), number(word(2))); break;
             case "pause": paused = true; PlayerLoop.Pause(true); break;
             case "resume": paused = false; PlayerLoop.Pause(false); lastFrame = clock.Elapsed.TotalSeconds; break;
-            case "wait": wait(number(w[1])); break;
+            case "wait": wait(number(word(1))); break;
             case "show": show(w.Length > 1 ? w[1] : null); break;
             default: throw new UserError("unknown command " + w[0]);
         }
     }
 
-    static float number(string text) => float.Parse(text, CultureInfo.InvariantCulture);
+    static float number(string text) =>
+        float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float value) ? value : throw new UserError("not a number: " + text);
+
+    static int integer(string text) => int.TryParse(text, out int value) ? value : throw new UserError("not a whole number: " + text);
 
     /// <summary>The active object NAME's component T, as Unity's input would reach it.</summary>
     static T target<T>(string name)

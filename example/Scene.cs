@@ -153,21 +153,20 @@ public static class Scene
             ui(label, panels, typeof(Text));
         GameObject tableCity = ui("table_city", panels, typeof(CanvasGroup), typeof(ListCity));
         ListCity list = tableCity.GetComponent<ListCity>();
-        list.OnSelect += (index, item) => handler.SendMessage("changeStateAreaList", list);
         Switch switchProper = ui("Switch_proper", panels, typeof(Switch), typeof(CanvasGroup)).GetComponent<Switch>();
         switchProper.OnValueChanged += isOn => handler.changeSwitchProper();
         Switch switchLocation = ui("Switch_location", panels, typeof(Switch), typeof(CanvasGroup)).GetComponent<Switch>();
         switchLocation.OnValueChanged += isOn => handler.changeSwitchLocate();
-        DateScroller scrollerLat = ui("DateScroller_Lat", panels, typeof(DateScroller), typeof(CanvasGroup)).GetComponent<DateScroller>();
+        DateScroller scrollerLat = scroller("DateScroller_Lat", panels, 90);
         scrollerLat.OnDateChanged += date => handler.changeDateScroller_Lat();
-        DateScroller scrollerLong = ui("DateScroller_Long", panels, typeof(DateScroller), typeof(CanvasGroup)).GetComponent<DateScroller>();
+        DateScroller scrollerLong = scroller("DateScroller_Long", panels, 180);
         scrollerLong.OnDateChanged += date => handler.changeDateScroller_Long();
         ui("QR", setting, typeof(CanvasGroup)).transform.localPosition = new Vector3(120, -229, 0);
         GameObject langage = ui("langage", setting);
         langage.transform.localPosition = new Vector3(-160, -193, 0);
         ui("Text_lang", langage, typeof(Text));
         foreach (string lang in new[] { "ja", "en" })
-            button("btn_" + lang, langage, () => GameObject.Find("SystemMaster").GetComponent<SystemMaster>().changeLang(lang));
+            button("btn_" + lang, langage, () => handler.langBtnDw(lang));
         ui("Text_version", setting, typeof(Text));
 
         serialize(handler, "table_city", tableCity);
@@ -177,6 +176,15 @@ public static class Scene
         serialize(handler, "DateScroller_Lat", scrollerLat);
         serialize(handler, "DateScroller_Long", scrollerLong);
         return setting;
+    }
+
+    /// <summary>A scroller of degrees in its dates' years, 1 to MAX.</summary>
+    static DateScroller scroller(string name, GameObject parent, int max)
+    {
+        DateScroller dates = ui(name, parent, typeof(DateScroller), typeof(CanvasGroup)).GetComponent<DateScroller>();
+        dates.DateMin = new DateTime(1, 1, 1);
+        dates.DateMax = new DateTime(max, 1, 1);
+        return dates;
     }
 
     /// <summary>A poster's root: scaled to the Canvas in Awake, hidden until then.</summary>

@@ -5,6 +5,12 @@ using UIWidgets;
 /// The settings poster's city list: a row a city, with its latitude and longitude labels.
 /// </summary>
 public class ListCity : ListViewCustom<ListCityDescription> {
+
+	//■■■■■■■■■■■■■■■■■■■■■■■■■
+	void Awake() {
+		// A picked city goes to the settings poster above the list, as changeStateAreaList(ListCity).
+		OnSelect.AddListener((index, item) => SendMessageUpwards("changeStateAreaList", this));
+	}
 }
 
 /// <summary>

@@ -319,6 +319,12 @@ public class poster_setting : MonoBehaviour {
     }
 
 
+    //■■■■言語ボタン■■■■
+    public void langBtnDw(string LANGSTR) {
+        SystemMaster.changeLang(LANGSTR);
+    }
+
+
     //■■■■■■■■■■■■■■■■■■■■■■■■■
     public void changeLotatePos(string LOTATESTR) {
         GameObject objTmp  = GameObject.Find("panels");

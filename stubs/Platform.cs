@@ -101,7 +101,7 @@ namespace UnityEngine
         public static int height { get; set; } = 1080;
     }
 
-    public enum LocationServiceStatus { Stopped, Initializing, Running, Failed }
+    public enum LocationServiceStatus { Stopped, Running }
 
     public struct LocationInfo
     {
@@ -122,7 +122,11 @@ namespace UnityEngine
             lastData = new LocationInfo { latitude = latitude, longitude = longitude };
         }
 
-        public void Start() => status = isEnabledByUser ? LocationServiceStatus.Running : LocationServiceStatus.Failed;
+        public void Start()
+        {
+            if (isEnabledByUser)
+                status = LocationServiceStatus.Running;
+        }
         public void Stop() => status = LocationServiceStatus.Stopped;
     }
 

@@ -1,6 +1,6 @@
 // Stand-in for Unity's scene loading and player loop: every object of a scene exists before the
 // first Awake; Awake and OnEnable run in creation order, Start before an object's first Update;
-// frames carry Time.deltaTime; OnApplicationPause, SetActive (OnEnable/OnDisable), Destroy at the
+// frames of a given length; OnApplicationPause, SetActive (OnEnable/OnDisable), Destroy at the
 // end of the frame (OnDisable/OnDestroy) and Instantiate of registered prefabs. The host (the
 // example, or a test) builds the scene and drives the frames.
 using System;
@@ -128,7 +128,6 @@ namespace UnityEngine
         /// <summary>One frame: Start where due, every Update, the tweens, then the frame's Destroy calls.</summary>
         public static void Frame(float deltaTime)
         {
-            Time.deltaTime = deltaTime;
             Component[] live = awakeComponents();
             foreach (Component component in live.Where(c => !c.started))
             {

@@ -2,39 +2,21 @@
 // DateScroller and the custom list view that the city list derives from. A value set by code
 // raises no event; the host's user input (OnPointerClick, ScrollTo, Select) does.
 using System;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UIWidgets
 {
+    /// <summary>Keeps its items in the order they are added; nothing here sets a Comparison.</summary>
     public class ObservableList<T> : Collection<T>
     {
-        int updating;
-
-        /// <summary>When set, the list keeps its items in this order.</summary>
         public Comparison<T> Comparison { get; set; }
 
-        public void BeginUpdate() => updating++;
+        public void BeginUpdate() { }
 
-        public void EndUpdate()
-        {
-            updating--;
-            sort();
-        }
-
-        protected override void InsertItem(int index, T item)
-        {
-            base.InsertItem(index, item);
-            sort();
-        }
-
-        void sort()
-        {
-            if (updating == 0 && Comparison != null)
-                ((List<T>)Items).Sort(Comparison);
-        }
+        public void EndUpdate() { }
     }
 
     public class Switch : MonoBehaviour, IPointerClickHandler
@@ -54,6 +36,9 @@ namespace UIWidgets
     public class DateScroller : MonoBehaviour
     {
         public DateTime Date { get; set; } = new DateTime(1, 1, 1);
+        /// <summary>The dates that a user can scroll to, set in the inspector.</summary>
+        public DateTime DateMin { get; set; } = DateTime.MinValue;
+        public DateTime DateMax { get; set; } = DateTime.MaxValue;
         public event Action<DateTime> OnDateChanged;
 
         public void ScrollTo(DateTime date)
@@ -63,18 +48,23 @@ namespace UIWidgets
         }
     }
 
+    /// <summary>A row's component; the stand-in builds no rows.</summary>
+    public class ListViewItem : MonoBehaviour { }
+
+    public class ListViewBaseEvent : UnityEvent<int, ListViewItem> { }
+
     public class ListViewCustom<TItem> : MonoBehaviour
     {
         public ObservableList<TItem> DataSource { get; set; } = new ObservableList<TItem>();
         /// <summary>-1: nothing selected.</summary>
         public int SelectedIndex { get; set; } = -1;
-        public event Action<int, TItem> OnSelect;
+        /// <summary>A user's pick: its index, and no row component.</summary>
+        public ListViewBaseEvent OnSelect = new ListViewBaseEvent();
 
         public void Select(int index)
         {
-            TItem item = DataSource[index];
             SelectedIndex = index;
-            OnSelect?.Invoke(index, item);
+            OnSelect.Invoke(index, null);
         }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's core (UnityEngine): objects, components, transforms, the maths
-// types, sprites, text assets, time and the debug log. Only the members that the scripts and the
+// Stand-in for the Unity engine's core (UnityEngine) and its events (UnityEngine.Events): objects, components, transforms, the maths
+// types, sprites, text assets and the debug log. Only the members that the scripts and the
 // example call. The player loop that runs a scene is in PlayerLoop.cs.
 using System;
 using System.Collections.Generic;
@@ -78,11 +78,15 @@ namespace UnityEngine
         public void SetActive(bool value) => PlayerLoop.SetActive(this, value);
 
         /// <summary>Calls METHODNAME, public or not, on every component that has it, as Unity does.</summary>
-        public void SendMessage(string methodName, object value = null)
+        public void SendMessage(string methodName, object value = null) => SendMessage(methodName, value, false);
+
+        /// <summary>SendMessage here, and on each object above when UPWARDS.</summary>
+        internal void SendMessage(string methodName, object value, bool upwards)
         {
             bool received = false;
-            foreach (Component component in components.ToArray())
-                received |= PlayerLoop.Call(component, methodName, value);
+            for (Transform t = transform; t != null; t = upwards ? t.parent : null)
+                foreach (Component component in t.gameObject.components.ToArray())
+                    received |= PlayerLoop.Call(component, methodName, value);
             if (!received)
                 Debug.Log("SendMessage " + methodName + " has no receiver!");
         }
@@ -101,6 +105,8 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
         public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
+
+        public void SendMessageUpwards(string methodName, object value = null) => gameObject.SendMessage(methodName, value, true);
     }
 
     public class MonoBehaviour : Component { }
@@ -223,14 +229,23 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute { }
 
-    public static class Time
-    {
-        public static float deltaTime { get; internal set; }
-    }
-
     public static class Debug
     {
         /// <summary>The player log: standard error, so that the screen on standard output stays plain.</summary>
         public static void Log(object message) => Console.Error.WriteLine(message);
+    }
+}
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
+    public class UnityEvent<T0, T1>
+    {
+        UnityAction<T0, T1> listeners;
+
+        public void AddListener(UnityAction<T0, T1> call) => listeners += call;
+
+        public void Invoke(T0 arg0, T1 arg1) => listeners?.Invoke(arg0, arg1);
     }
 }
