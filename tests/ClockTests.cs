@@ -7,12 +7,24 @@ public class ClockTests : AppTest
     static string reading(DateTime t) => $"{t.Year}-{t.Month}-{t.Day} {t.Hour}:{t.Minute:00}";
 
     [Fact]
-    public void The_panel_shows_the_time_of_now_in_digit_sprites()
+    public void The_panel_shows_the_time_of_now_in_digit_sprites_and_redraws_at_a_new_minute()
     {
         DateTime before = DateTime.Now;
         Start();
         DateTime after = DateTime.Now;
         Assert.Contains(Program.ClockReading(), new[] { reading(before), reading(after) });
+        float forNow = Rotation("plate_main");
+
+        // as a passing minute leaves it: the clock last saw, and drew, a minute ago
+        Clock.flucTime("min", -1);
+        Clock.diff_time = TimeSpan.Zero;
+        Clock.date_current = Clock.date_current.AddMinutes(-1);
+        GameObject.Find("plate_main").transform.localEulerAngles = new Vector3(0, 0, 0);
+        before = DateTime.Now;
+        Settle();
+        after = DateTime.Now;
+        Assert.Contains(Program.ClockReading(), new[] { reading(before), reading(after) });
+        Assert.Equal(forNow, Rotation("plate_main"), 0.3f);
     }
 
     [Fact]

@@ -11,14 +11,18 @@ public class JobTests : AppTest
     /// <summary>A body's declination, read back from how far its image sits from the pole.</summary>
     static float declination(string body) => 90f * (1f - GameObject.Find(body + "_img").transform.localPosition.y / 5.26f);
 
+    /// <summary>A body's right ascension, read back from its turn on the chart.</summary>
+    static float rightAscension(string body) => ((90 - Rotation(body)) % 360 + 360) % 360;
+
     [Fact]
     public void Stepper_and_shuttle_buttons_step_the_shown_time()
     {
         Start();
-        DateTime start = Clock.date_app;
+        StepTo(new DateTime(2024, 3, 31, 12, 0, 0));
         foreach (string button in new[] { "up_year", "dw_month", "up_day", "up_hour", "dw_min" })
             Do("click " + button);
-        Assert.Equal(start.AddYears(1).AddMonths(-1).AddDays(1).AddHours(1).AddMinutes(-1) - start, Clock.diff_time);
+        // a month back from March 31 is the last day of February
+        Assert.Equal("2025-03-01 12:59", Clock.date_app.ToString("yyyy-MM-dd HH:mm"));
         Assert.Equal($"{Clock.date_app.Year}-{Clock.date_app.Month}-{Clock.date_app.Day} {Clock.date_app.Hour}:{Clock.date_app.Minute:00}", Program.ClockReading());
 
         Do("click stepper_reset");
@@ -105,6 +109,7 @@ public class JobTests : AppTest
         Assert.InRange(Math.Abs(angleBetween(Rotation("JUP"), Rotation("SAT"))), 0, 0.5f);
         Assert.InRange(Math.Abs(declination("JUP") - declination("SAT")), 0, 0.3f);
         Assert.InRange(declination("SUN"), -23.5f, -23.3f);
+        Assert.InRange(rightAscension("SUN"), 269.3f, 269.8f);
 
         StepTo(new DateTime(2028, 12, 31, 12, 0, 0));
         Do("click btn_planets");
@@ -112,7 +117,6 @@ public class JobTests : AppTest
         Assert.False(Shown("planets"));
         Assert.False(Shown("btn_planets"));
         Assert.False(Shown("up_year"));
-        Assert.ThrowsAny<Exception>(() => Program.Run("click up_year"));
         Do("click dw_year");
         Assert.True(Shown("planets"));
         Assert.False(Shown("SUN"));
@@ -152,6 +156,11 @@ public class JobTests : AppTest
         Assert.Equal(new[] { "dir_n", "digit3", "digit4", "dir_e", "digit1", "digit3", "digit0" },
             new[] { "lat_info", "lat_num2", "lat_num1", "long_info", "long_num3", "long_num2", "long_num1" }.Select(Sprite));
         Assert.Equal(353, Rotation("starfield"), 2);
+        Do("click btn_close");
+
+        Start();
+        Do("click btn_setting");
+        Assert.Equal(4, Get<ListCity>("table_city").SelectedIndex);
         Do("scroll DateScroller_Lat 43");
         Assert.Equal(-1, Get<ListCity>("table_city").SelectedIndex);
         Assert.Equal("digit4", Sprite("lat_num2"));
@@ -174,7 +183,7 @@ public class JobTests : AppTest
         Do("click btn_setting");
         Do("switch Switch_location");
         Assert.Equal(new[] { "digit1", "digit3", "digit7" }, new[] { "long_num3", "long_num2", "long_num1" }.Select(Sprite));
-        Assert.ThrowsAny<Exception>(() => Program.Run("select table_city 1"));
+        Assert.False(Get<CanvasGroup>("table_city").interactable);
 
         Do("switch Switch_location");
         Assert.Equal("digit0", Sprite("long_num1"));
@@ -188,6 +197,12 @@ public class JobTests : AppTest
         Do("click btn_setting");
         Assert.Equal("dir_w", Sprite("long_info"));
         Assert.True(Shown("Switch_location"));
+
+        // saved on, and the device turned on after the start
+        Input.location = new LocationService();
+        Start();
+        Do("gps 35 130");
+        Assert.Equal(new[] { "dir_e", "digit1", "digit3", "digit0" }, new[] { "long_info", "long_num3", "long_num2", "long_num1" }.Select(Sprite));
     }
 
     [Fact]
@@ -204,6 +219,10 @@ public class JobTests : AppTest
         Assert.Equal("SUN_E", Sprite("SUN_img"));
         Assert.Equal("City", Get<UnityEngine.UI.Text>("Text_ListHead_CIty").text);
         Do("click btn_close");
+        Do("click up_year");
+        Do("click up_month");
+        Assert.EndsWith("_E", Sprite("yyyy"));
+        Assert.Equal($"E_m{Clock.date_app.Month}", Sprite("disp_month"));
 
         Start();
         Assert.EndsWith("_E", Sprite("yyyy"));

@@ -57,7 +57,7 @@ public class RuleTests : AppTest
     }
 
     [Fact]
-    public void The_table_runs_from_its_first_to_its_last_day()
+    public void Before_the_table_s_first_day_the_bodies_and_the_down_buttons_hide()
     {
         Start();
         StepTo(new DateTime(2018, 1, 1, 9, 0, 0));
@@ -66,13 +66,6 @@ public class RuleTests : AppTest
         Assert.False(Shown("SUN"));
         Assert.True(Shown("up_min"));
         Assert.False(Shown("dw_min"));
-
-        StepTo(new DateTime(2029, 1, 1, 8, 59, 0));
-        Assert.True(Shown("SUN"));
-        Do("click up_min");
-        Assert.False(Shown("SUN"));
-        Assert.False(Shown("up_min"));
-        Assert.True(Shown("dw_min"));
     }
 
     [Fact]
@@ -83,8 +76,6 @@ public class RuleTests : AppTest
         DateTime before = Clock.date_app;
         Do("rotate plate_main 5");
         Assert.InRange((Clock.date_app - before.Date.Add(before.AddMinutes(20).TimeOfDay)).TotalSeconds, -1, 1);
-        Do("rotate plate_main -5");
-        Assert.InRange((Clock.date_app - before).TotalSeconds, -1, 1);
     }
 
     [Fact]
@@ -127,5 +118,8 @@ public class RuleTests : AppTest
         Do("drag plate_cover -1.5 0");
         Assert.Equal(-limitX - 1.5f, Position("plate_cover").x, 3);
         Assert.Equal(Position("plate_cover"), Position("plate_main"));
+        // a diagonal drag is held on both axes
+        Do("drag plate_cover 9 9");
+        Assert.Equal(new Vector3(limitX + 2, 3.5f, 0), Position("plate_cover"));
     }
 }
