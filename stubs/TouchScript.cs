@@ -1,7 +1,8 @@
 // Stand-in for TouchScript's gestures (TouchScript.Gestures and its TransformGestures): tap, and
 // the transform gestures that apply a user's move, scale or turn to their object. As the gesture
 // begins, StateChanged is raised before anything moves; the change is applied, StateChanged is
-// raised again, and once more as the gesture ends with nothing further changed; then it completes. The host calls Tap, Drag, Pinch and Rotate.
+// raised again, and once more as the gesture ends with nothing further changed; then it
+// completes. The host calls Tap, Drag, Pinch and Rotate.
 using System;
 using UnityEngine;
 

@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine's core (UnityEngine) and its events (UnityEngine.Events): objects, components, transforms, the maths
-// types, sprites, text assets and the debug log. Only the members that the scripts and the
-// example call. The player loop that runs a scene is in PlayerLoop.cs.
+// Stand-in for the Unity engine's core (UnityEngine) and its events (UnityEngine.Events):
+// objects, components, transforms, the maths types, sprites, text assets and the debug log. Only
+// the members that the scripts and the example call. The player loop that runs a scene is in
+// PlayerLoop.cs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
