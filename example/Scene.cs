@@ -213,14 +213,14 @@ public static class Scene
         return obj;
     }
 
-    /// <summary>The clock's digit images in a row; each starts on the sprite that a 0 draws.</summary>
+    /// <summary>The clock's digit images in a row; each starts blank.</summary>
     static void digits(GameObject parent, string names)
     {
         float x = 0;
         foreach (string name in names.Split(' '))
         {
             GameObject digit = ui(name, parent, typeof(Image));
-            digit.GetComponent<Image>().sprite = sprite(name.StartsWith("disp_") ? name : name == "hh" ? "digitn" : "digit0");
+            digit.GetComponent<Image>().sprite = sprite(name.StartsWith("disp_") ? name : "digitn");
             digit.transform.localPosition = new Vector3(x, 0, 0);
             x += 105;
         }

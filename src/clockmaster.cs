@@ -228,8 +228,10 @@ public class clockmaster : MonoBehaviour {
 		dic_numImg.Add("E_m11" , sp_E_m11);
 		dic_numImg.Add("E_m12" , sp_E_m12);
 
-		// The offset starts at zero, so the panel opens on real time. The cached app_* fields
-		// start at 0, so the first changeDisp draws every field.
+		// The offset starts at zero, so the panel opens on real time. The cached hour and minute
+		// start at -1, which no time has, so the first changeDisp draws every field, 0:00 included.
+		app_hour = -1;
+		app_min = -1;
 		date_current = DateTime.Now;
 		date_app = date_current;
 		diff_time = date_app - date_current;

@@ -25,6 +25,24 @@ public class ClockTests : AppTest
         after = DateTime.Now;
         Assert.Contains(Program.ClockReading(), new[] { reading(before), reading(after) });
         Assert.Equal(forNow, Rotation("plate_main"), 0.3f);
+
+        // a start in hour zero, the hour that a fresh clock's cache holds
+        string zone = Environment.GetEnvironmentVariable("TZ");
+        int utcHour = DateTime.UtcNow.Hour;
+        Environment.SetEnvironmentVariable("TZ", utcHour <= 12 ? "Etc/GMT+" + utcHour : "Etc/GMT-" + (24 - utcHour));
+        TimeZoneInfo.ClearCachedData();
+        try
+        {
+            before = DateTime.Now;
+            Start();
+            after = DateTime.Now;
+            Assert.Contains(Program.ClockReading(), new[] { reading(before), reading(after) });
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("TZ", zone);
+            TimeZoneInfo.ClearCachedData();
+        }
     }
 
     [Fact]
