@@ -27,8 +27,6 @@ public static class Program
 
     public static void Main(string[] args)
     {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
-        Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
         int gps = Array.IndexOf(args, "--gps");
         if (gps >= 0)
         {

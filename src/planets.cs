@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -100,9 +101,9 @@ public class planets : MonoBehaviour
                     gameObject.SetActive(false);
                     }
                     //  Stepper Btn表示
-                    if(DateTime.Parse(proper_day_now) < proper_motion_start){
+                    if(DateTime.Parse(proper_day_now, CultureInfo.InvariantCulture) < proper_motion_start){
                         stepper.GetComponent<digit_stepper>().stepperState("up");
-                    }else if(DateTime.Parse(proper_day_now) > proper_motion_end){
+                    }else if(DateTime.Parse(proper_day_now, CultureInfo.InvariantCulture) > proper_motion_end){
                         stepper.GetComponent<digit_stepper>().stepperState("dw");
                     }
                 }
@@ -177,7 +178,7 @@ public class planets : MonoBehaviour
         if (calDATETIME.Hour < 9){
             calDATETIME = calDATETIME.AddDays(-1);
         }
-        var CalDateStr = calDATETIME.ToString("yyyy-MM-dd");
+        var CalDateStr = calDATETIME.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
         return CalDateStr;        
     }
 
@@ -231,18 +232,18 @@ public class planets : MonoBehaviour
                     // Only a header on the very first line sets the start. Every later header
                     // overwrites the end, so the end is the last record read.
                     if(i == 0){
-                        proper_motion_start = DateTime.Parse(txtDateTime);
+                        proper_motion_start = DateTime.Parse(txtDateTime, CultureInfo.InvariantCulture);
                     }else{
-                        proper_motion_end = DateTime.Parse(txtDateTime);
+                        proper_motion_end = DateTime.Parse(txtDateTime, CultureInfo.InvariantCulture);
                     }
                     proper_motion_dic.Add(txtDateTime, new Dictionary<string, planet>{});
-                    proper_motion_dic[txtDateTime].Add(properMotionTxtArray[i+1].Substring(0, 3), new planet{ra = float.Parse(properMotionTxtArray[i+1].Substring(21, 6)), dec = float.Parse(properMotionTxtArray[i+1].Substring(44, 6))});
-                    proper_motion_dic[txtDateTime].Add(properMotionTxtArray[i+2].Substring(0, 3), new planet{ra = float.Parse(properMotionTxtArray[i+2].Substring(21, 6)), dec = float.Parse(properMotionTxtArray[i+2].Substring(44, 6))});
-                    proper_motion_dic[txtDateTime].Add(properMotionTxtArray[i+3].Substring(0, 3), new planet{ra = float.Parse(properMotionTxtArray[i+3].Substring(21, 6)), dec = float.Parse(properMotionTxtArray[i+3].Substring(44, 6))});
-                    proper_motion_dic[txtDateTime].Add(properMotionTxtArray[i+4].Substring(0, 3), new planet{ra = float.Parse(properMotionTxtArray[i+4].Substring(21, 6)), dec = float.Parse(properMotionTxtArray[i+4].Substring(44, 6))});
-                    proper_motion_dic[txtDateTime].Add(properMotionTxtArray[i+5].Substring(0, 3), new planet{ra = float.Parse(properMotionTxtArray[i+5].Substring(21, 6)), dec = float.Parse(properMotionTxtArray[i+5].Substring(44, 6))});
-                    proper_motion_dic[txtDateTime].Add(properMotionTxtArray[i+6].Substring(0, 3), new planet{ra = float.Parse(properMotionTxtArray[i+6].Substring(21, 6)), dec = float.Parse(properMotionTxtArray[i+6].Substring(44, 6))});
-                    proper_motion_dic[txtDateTime].Add(properMotionTxtArray[i+7].Substring(0, 3), new planet{ra = float.Parse(properMotionTxtArray[i+7].Substring(21, 6)), dec = float.Parse(properMotionTxtArray[i+7].Substring(44, 6))});
+                    proper_motion_dic[txtDateTime].Add(properMotionTxtArray[i+1].Substring(0, 3), new planet{ra = float.Parse(properMotionTxtArray[i+1].Substring(21, 6), CultureInfo.InvariantCulture), dec = float.Parse(properMotionTxtArray[i+1].Substring(44, 6), CultureInfo.InvariantCulture)});
+                    proper_motion_dic[txtDateTime].Add(properMotionTxtArray[i+2].Substring(0, 3), new planet{ra = float.Parse(properMotionTxtArray[i+2].Substring(21, 6), CultureInfo.InvariantCulture), dec = float.Parse(properMotionTxtArray[i+2].Substring(44, 6), CultureInfo.InvariantCulture)});
+                    proper_motion_dic[txtDateTime].Add(properMotionTxtArray[i+3].Substring(0, 3), new planet{ra = float.Parse(properMotionTxtArray[i+3].Substring(21, 6), CultureInfo.InvariantCulture), dec = float.Parse(properMotionTxtArray[i+3].Substring(44, 6), CultureInfo.InvariantCulture)});
+                    proper_motion_dic[txtDateTime].Add(properMotionTxtArray[i+4].Substring(0, 3), new planet{ra = float.Parse(properMotionTxtArray[i+4].Substring(21, 6), CultureInfo.InvariantCulture), dec = float.Parse(properMotionTxtArray[i+4].Substring(44, 6), CultureInfo.InvariantCulture)});
+                    proper_motion_dic[txtDateTime].Add(properMotionTxtArray[i+5].Substring(0, 3), new planet{ra = float.Parse(properMotionTxtArray[i+5].Substring(21, 6), CultureInfo.InvariantCulture), dec = float.Parse(properMotionTxtArray[i+5].Substring(44, 6), CultureInfo.InvariantCulture)});
+                    proper_motion_dic[txtDateTime].Add(properMotionTxtArray[i+6].Substring(0, 3), new planet{ra = float.Parse(properMotionTxtArray[i+6].Substring(21, 6), CultureInfo.InvariantCulture), dec = float.Parse(properMotionTxtArray[i+6].Substring(44, 6), CultureInfo.InvariantCulture)});
+                    proper_motion_dic[txtDateTime].Add(properMotionTxtArray[i+7].Substring(0, 3), new planet{ra = float.Parse(properMotionTxtArray[i+7].Substring(21, 6), CultureInfo.InvariantCulture), dec = float.Parse(properMotionTxtArray[i+7].Substring(44, 6), CultureInfo.InvariantCulture)});
                     // Together with the loop's i++, this steps past the seven body lines so they
                     // are never checked as headers.
                     i = i + 7;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -123,6 +124,27 @@ public class JobTests : AppTest
         Assert.True(Shown("up_year"));
         Do("click btn_planets");
         Assert.True(Shown("SUN"));
+
+        // on a device that writes a half as 0,5, or counts its years from another era
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            foreach (string name in new[] { "de-DE", "th-TH" })
+            {
+                CultureInfo.CurrentCulture = new CultureInfo(name);
+                Start();
+                StepTo(new DateTime(2020, 12, 21, 12, 0, 0));
+                Assert.InRange(rightAscension("SUN"), 269.3f, 269.8f);
+            }
+            StepTo(new DateTime(2028, 12, 31, 12, 0, 0));
+            Do("click up_year");
+            Assert.False(Shown("up_year"));
+            Assert.True(Shown("dw_year"));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     /// <summary>The difference of two angles, folded into -180 to 180.</summary>
