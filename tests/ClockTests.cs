@@ -26,7 +26,7 @@ public class ClockTests : AppTest
         Assert.Contains(Program.ClockReading(), new[] { reading(before), reading(after) });
         Assert.Equal(forNow, Rotation("plate_main"), 0.3f);
 
-        // a start in hour zero, the hour that a fresh clock's cache holds
+        // a start in hour zero, whose digits the first draw must not skip
         string zone = Environment.GetEnvironmentVariable("TZ");
         int utcHour = DateTime.UtcNow.Hour;
         Environment.SetEnvironmentVariable("TZ", utcHour <= 12 ? "Etc/GMT+" + utcHour : "Etc/GMT-" + (24 - utcHour));
