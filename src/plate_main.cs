@@ -3,7 +3,6 @@ using TouchScript.Gestures;
 using TouchScript.Gestures.TransformGestures;
 using UnityEngine;
 
-#nullable disable
 public class plate_main : MonoBehaviour
 {
     private float rollStep_time = 0.25f;
@@ -22,9 +21,8 @@ public class plate_main : MonoBehaviour
         this.starfieldTrans = GameObject.Find("starfield").transform;
         this.starplate = GameObject.Find("starplate").GetComponent<starplate>();
         this.clockdisp = GameObject.Find("clockdisp").GetComponent<clockmaster>();
-        if (!(SystemMaster.appLang == "en"))
-            return;
-        this.changeLangageStyle("en");
+        if (SystemMaster.appLang == "en")
+            this.changeLangageStyle("en");
     }
 
     private void OnEnable()
@@ -50,10 +48,10 @@ public class plate_main : MonoBehaviour
 
     private void Start()
     {
-        Transform transform = GameObject.Find("plate_main_star_130").transform;
-        Vector3 localEulerAngles = transform.localEulerAngles;
-        localEulerAngles.z = 7f;
-        transform.localEulerAngles = localEulerAngles;
+        Transform starTrans = GameObject.Find("plate_main_star_130").transform;
+        Vector3 localEulerAngles = starTrans.localEulerAngles;
+        localEulerAngles.z = defgap;
+        starTrans.localEulerAngles = localEulerAngles;
     }
 
     private void TransformStartedHandle(object sender, EventArgs e) => this.starplate.clockState(false);
@@ -75,8 +73,7 @@ public class plate_main : MonoBehaviour
     {
         if (SystemMaster.isMobile)
             return;
-        float num = VALUE / this.rollStep_time;
-        this.clockdisp.rollTime(num);
+        this.clockdisp.rollTime(VALUE / this.rollStep_time);
     }
 
     private void onLeanRollCompleteFunc() => this.starplate.isRolling = false;
@@ -87,8 +84,8 @@ public class plate_main : MonoBehaviour
         eulerAngles.z = VALUE;
         if (ANIMFLAG)
         {
-            LTDescr ltDescr = LeanTween.rotate(this.gameObject, eulerAngles, 0.2f + Math.Abs((float)((double)VALUE / 360.0)));
-            ltDescr.setOnComplete(new Action(this.onLeanRollCompleteFunc));
+            LTDescr ltDescr = LeanTween.rotate(this.gameObject, eulerAngles, 0.2f + Math.Abs(VALUE / 360f));
+            ltDescr.setOnComplete(this.onLeanRollCompleteFunc);
             this.leanID = ltDescr.id;
         }
         else
@@ -100,9 +97,8 @@ public class plate_main : MonoBehaviour
 
     public void changLong(float VALUE)
     {
-        float num = VALUE - 137f;
         Vector3 localEulerAngles = this.starfieldTrans.localEulerAngles;
-        localEulerAngles.z = num;
+        localEulerAngles.z = VALUE - deflong;
         this.starfieldTrans.localEulerAngles = localEulerAngles;
     }
 
@@ -114,18 +110,17 @@ public class plate_main : MonoBehaviour
 
     public void changeLangageStyle(string LANGSTR)
     {
-        SpriteRenderer component1 = GameObject.Find("plate_main_star_130").GetComponent<SpriteRenderer>();
-        SpriteRenderer component2 = GameObject.Find("plate_main_scale").GetComponent<SpriteRenderer>();
-        string langstr = LANGSTR;
-        switch (langstr)
+        SpriteRenderer spriteRendererStar = GameObject.Find("plate_main_star_130").GetComponent<SpriteRenderer>();
+        SpriteRenderer spriteRendererScale = GameObject.Find("plate_main_scale").GetComponent<SpriteRenderer>();
+        switch (LANGSTR)
         {
             case "ja":
-                component1.sprite = Resources.Load<Sprite>("plate_main_star_130");
-                component2.sprite = Resources.Load<Sprite>("plate_main_scale");
+                spriteRendererStar.sprite = Resources.Load<Sprite>("plate_main_star_130");
+                spriteRendererScale.sprite = Resources.Load<Sprite>("plate_main_scale");
                 break;
             case "en":
-                component1.sprite = Resources.Load<Sprite>("plate_main_star_130_E");
-                component2.sprite = Resources.Load<Sprite>("plate_main_scale_E");
+                spriteRendererStar.sprite = Resources.Load<Sprite>("plate_main_star_130_E");
+                spriteRendererScale.sprite = Resources.Load<Sprite>("plate_main_scale_E");
                 break;
         }
     }
