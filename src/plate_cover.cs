@@ -4,7 +4,6 @@ using TouchScript.Gestures;
 using TouchScript.Gestures.TransformGestures;
 using UnityEngine;
 
-#nullable disable
 public class plate_cover : MonoBehaviour
 {
   private static readonly Color bluedisp = new Color(0.0f, 0.2f, 0.6f);
@@ -188,9 +187,8 @@ public class plate_cover : MonoBehaviour
       this.changeLocateDisp(int.Parse(SystemMaster.prefsArgs["plani_gio_lat"]), int.Parse(SystemMaster.prefsArgs["plani_gio_long"]));
       this.colorCheck();
     }
-    if (!(SystemMaster.appLang == "en"))
-      return;
-    this.changeLangageStyle("en");
+    if (SystemMaster.appLang == "en")
+      this.changeLangageStyle("en");
   }
 
   private void OnEnable()
@@ -201,7 +199,7 @@ public class plate_cover : MonoBehaviour
     this.gesture_trans.TransformCompleted += new EventHandler<EventArgs>(this.TransformCompletedHandle);
     this.gesture_trans.Cancelled += new EventHandler<EventArgs>(this.CancelledHandle);
     this.gesture_tap = this.GetComponent<TapGesture>();
-    this.gesture_tap.Tapped += new EventHandler<EventArgs>(this.tapped2Handler);
+    this.gesture_tap.Tapped += new EventHandler<EventArgs>(this.tappedHandler);
   }
 
   private void OnDisable() => this.UnsubscribeEvent();
@@ -214,7 +212,7 @@ public class plate_cover : MonoBehaviour
     this.gesture_trans.StateChanged -= new EventHandler<GestureStateChangeEventArgs>(this.StateChangedHandle);
     this.gesture_trans.TransformCompleted -= new EventHandler<EventArgs>(this.TransformCompletedHandle);
     this.gesture_trans.Cancelled -= new EventHandler<EventArgs>(this.CancelledHandle);
-    this.gesture_tap.Tapped -= new EventHandler<EventArgs>(this.tapped2Handler);
+    this.gesture_tap.Tapped -= new EventHandler<EventArgs>(this.tappedHandler);
   }
 
   private void TransformStartedHandle(object sender, EventArgs e)
@@ -224,7 +222,7 @@ public class plate_cover : MonoBehaviour
 
   private void StateChangedHandle(object sender, EventArgs e)
   {
-    Vector2 vector2 = this.chkLimitPos();
+    Vector2 limitPos = this.chkLimitPos();
     if (this.thisTrans.localScale.x < scale_def)
     {
       this.thisTrans.position = this.lockposition;
@@ -235,21 +233,21 @@ public class plate_cover : MonoBehaviour
       this.thisTrans.position = this.lockposition;
       this.thisTrans.localScale = this.lockscale;
     }
-    else if (this.thisTrans.position.x > vector2.x)
+    else if (this.thisTrans.position.x > limitPos.x)
     {
-      this.thisTrans.position = (Vector3) new Vector2(vector2.x, this.thisTrans.position.y);
+      this.thisTrans.position = new Vector2(limitPos.x, this.thisTrans.position.y);
     }
-    else if (this.thisTrans.position.x < -vector2.x)
+    else if (this.thisTrans.position.x < -limitPos.x)
     {
-      this.thisTrans.position = (Vector3) new Vector2(-vector2.x, this.thisTrans.position.y);
+      this.thisTrans.position = new Vector2(-limitPos.x, this.thisTrans.position.y);
     }
-    else if (this.thisTrans.position.y > vector2.y)
+    else if (this.thisTrans.position.y > limitPos.y)
     {
-      this.thisTrans.position = (Vector3) new Vector2(this.thisTrans.position.x, vector2.y);
+      this.thisTrans.position = new Vector2(this.thisTrans.position.x, limitPos.y);
     }
-    else if (this.thisTrans.position.y < -vector2.y)
+    else if (this.thisTrans.position.y < -limitPos.y)
     {
-      this.thisTrans.position = (Vector3) new Vector2(this.thisTrans.position.x, -vector2.y);
+      this.thisTrans.position = new Vector2(this.thisTrans.position.x, -limitPos.y);
     }
     else
     {
@@ -268,74 +266,57 @@ public class plate_cover : MonoBehaviour
   {
   }
 
-  private void tapped2Handler(object sender, EventArgs e) => this.starplate.zoomNightSky();
+  private void tappedHandler(object sender, EventArgs e) => this.starplate.zoomNightSky();
 
   private Vector2 chkLimitPos()
   {
-    Vector2 screenLimitRateSize = SystemMaster.screenLimitRateSize;
-    float num = (this.thisTrans.localScale.x / scale_def - 1f) * 2f;
-    return new Vector2(screenLimitRateSize.x + num, screenLimitRateSize.y + num);
+    float zoomMargin = (this.thisTrans.localScale.x / scale_def - 1f) * 2f;
+    return new Vector2(SystemMaster.screenLimitRateSize.x + zoomMargin, SystemMaster.screenLimitRateSize.y + zoomMargin);
   }
 
   public void chkPlatePos()
   {
-    Vector2 vector2 = this.chkLimitPos();
-    double x1 = (double) this.thisTrans.position.x;
-    double x2 = (double) vector2.x;
-    if (x1 > x2)
+    Vector2 limitPos = this.chkLimitPos();
+    if (this.thisTrans.position.x > limitPos.x)
     {
-      this.thisTrans.position = (Vector3) new Vector2(vector2.x, this.thisTrans.position.y);
+      this.thisTrans.position = new Vector2(limitPos.x, this.thisTrans.position.y);
       this.plate_main.followCover(this.thisTrans);
     }
-    else
+    else if (this.thisTrans.position.x < -limitPos.x)
     {
-      double x3 = (double) this.thisTrans.position.x;
-      double num1 = (double) vector2.x;
-      if (x3 < -num1)
-      {
-        this.thisTrans.position = (Vector3) new Vector2(-vector2.x, this.thisTrans.position.y);
-        this.plate_main.followCover(this.thisTrans);
-      }
-      else
-      {
-        double y1 = (double) this.thisTrans.position.y;
-        double y2 = (double) vector2.y;
-        if (y1 > y2)
-        {
-          this.thisTrans.position = (Vector3) new Vector2(this.thisTrans.position.x, vector2.y);
-          this.plate_main.followCover(this.thisTrans);
-        }
-        else
-        {
-          double y3 = (double) this.thisTrans.position.y;
-          double num2 = (double) vector2.y;
-          if (y3 >= -num2)
-            return;
-          this.thisTrans.position = (Vector3) new Vector2(this.thisTrans.position.x, -vector2.y);
-          this.plate_main.followCover(this.thisTrans);
-        }
-      }
+      this.thisTrans.position = new Vector2(-limitPos.x, this.thisTrans.position.y);
+      this.plate_main.followCover(this.thisTrans);
+    }
+    else if (this.thisTrans.position.y > limitPos.y)
+    {
+      this.thisTrans.position = new Vector2(this.thisTrans.position.x, limitPos.y);
+      this.plate_main.followCover(this.thisTrans);
+    }
+    else if (this.thisTrans.position.y < -limitPos.y)
+    {
+      this.thisTrans.position = new Vector2(this.thisTrans.position.x, -limitPos.y);
+      this.plate_main.followCover(this.thisTrans);
     }
   }
 
   public void zoomNightTimePos()
   {
-    this.thisTrans.position = new Vector3(-2.6f, -2.1f, 0.0f);
-    this.thisTrans.localScale = new Vector3(0.5f, 0.5f, 0.0f);
+    this.thisTrans.position = new Vector3(nightTime_x, nightTime_y, 0.0f);
+    this.thisTrans.localScale = new Vector3(scale_zoom, scale_zoom, 0.0f);
     this.plate_main.followCover(this.thisTrans);
   }
 
   public void zoomNightSkyPos()
   {
-    this.thisTrans.position = new Vector3(0.0f, 1.7f, 0.0f);
-    this.thisTrans.localScale = new Vector3(0.5f, 0.5f, 0.0f);
+    this.thisTrans.position = new Vector3(nightSky_x, nightSky_y, 0.0f);
+    this.thisTrans.localScale = new Vector3(scale_zoom, scale_zoom, 0.0f);
     this.plate_main.followCover(this.thisTrans);
   }
 
   public void zoomDef()
   {
     this.thisTrans.position = new Vector3(0.0f, 0.0f, 0.0f);
-    this.thisTrans.localScale = new Vector3(0.28f, 0.28f, 0.0f);
+    this.thisTrans.localScale = new Vector3(scale_def, scale_def, 0.0f);
     this.plate_main.followCover(this.thisTrans);
   }
 
@@ -361,103 +342,100 @@ public class plate_cover : MonoBehaviour
 
   public void changeLocateDisp(int LAT, int LONG)
   {
-    string str = "";
+    string postFix = "";
     if (SystemMaster.appLang == "en")
-      str = "_E";
+      postFix = "_E";
     if (LAT >= 0)
     {
-      this.img_lat_info.sprite = this.dispSp_dic["sp_dir_n" + str];
+      this.img_lat_info.sprite = this.dispSp_dic["sp_dir_n" + postFix];
     }
     else
     {
-      this.img_lat_info.sprite = this.dispSp_dic["sp_dir_s" + str];
+      this.img_lat_info.sprite = this.dispSp_dic["sp_dir_s" + postFix];
       LAT = -LAT;
     }
     if (LONG >= 0)
     {
-      this.img_long_info.sprite = this.dispSp_dic["sp_dir_e" + str];
+      this.img_long_info.sprite = this.dispSp_dic["sp_dir_e" + postFix];
     }
     else
     {
-      this.img_long_info.sprite = this.dispSp_dic["sp_dir_w" + str];
+      this.img_long_info.sprite = this.dispSp_dic["sp_dir_w" + postFix];
       LONG = -LONG;
     }
-    string str1 = LAT.ToString();
-    string key1 = "";
-    string key2 = "";
-    if (str1.Length == 2)
+    string latStr = LAT.ToString();
+    string key_lat_num1 = "";
+    string key_lat_num2 = "";
+    if (latStr.Length == 2)
     {
-      key1 = str1.Substring(1, 1);
-      key2 = str1.Substring(0, 1);
+      key_lat_num1 = latStr.Substring(1, 1);
+      key_lat_num2 = latStr.Substring(0, 1);
     }
-    else if (str1.Length == 1)
+    else if (latStr.Length == 1)
     {
-      key1 = str1.Substring(0, 1);
-      key2 = "n";
+      key_lat_num1 = latStr.Substring(0, 1);
+      key_lat_num2 = "n";
     }
-    string str2 = LONG.ToString();
-    string key3 = "";
-    string key4 = "";
-    string key5 = "";
-    if (str2.Length == 3)
+    string longStr = LONG.ToString();
+    string key_long_num1 = "";
+    string key_long_num2 = "";
+    string key_long_num3 = "";
+    if (longStr.Length == 3)
     {
-      key3 = str2.Substring(2, 1);
-      key4 = str2.Substring(1, 1);
-      key5 = str2.Substring(0, 1);
+      key_long_num1 = longStr.Substring(2, 1);
+      key_long_num2 = longStr.Substring(1, 1);
+      key_long_num3 = longStr.Substring(0, 1);
     }
-    else if (str2.Length == 2)
+    else if (longStr.Length == 2)
     {
-      key3 = str2.Substring(1, 1);
-      key4 = str2.Substring(0, 1);
-      key5 = "n";
+      key_long_num1 = longStr.Substring(1, 1);
+      key_long_num2 = longStr.Substring(0, 1);
+      key_long_num3 = "n";
     }
-    else if (str2.Length == 1)
+    else if (longStr.Length == 1)
     {
-      key3 = str2.Substring(0, 1);
-      key4 = "n";
-      key5 = "n";
+      key_long_num1 = longStr.Substring(0, 1);
+      key_long_num2 = "n";
+      key_long_num3 = "n";
     }
-    this.img_lat_num1.sprite = this.dispSp_dic[key1 + str];
-    this.img_lat_num2.sprite = this.dispSp_dic[key2 + str];
-    this.img_long_num1.sprite = this.dispSp_dic[key3 + str];
-    this.img_long_num2.sprite = this.dispSp_dic[key4 + str];
-    this.img_long_num3.sprite = this.dispSp_dic[key5 + str];
+    this.img_lat_num1.sprite = this.dispSp_dic[key_lat_num1 + postFix];
+    this.img_lat_num2.sprite = this.dispSp_dic[key_lat_num2 + postFix];
+    this.img_long_num1.sprite = this.dispSp_dic[key_long_num1 + postFix];
+    this.img_long_num2.sprite = this.dispSp_dic[key_long_num2 + postFix];
+    this.img_long_num3.sprite = this.dispSp_dic[key_long_num3 + postFix];
     this.colorCheck();
   }
 
   public void changeLangageStyle(string LANGSTR)
   {
-    string str = "";
+    string postFix = "";
     if (LANGSTR == "en")
-      str = "_E";
-    this.img_lat_info.sprite = this.dispSp_dic["sp_dir_" + this.img_lat_info.sprite.name.Substring(4, 1) + str];
-    this.img_lat_num2.sprite = this.dispSp_dic[this.img_lat_num2.sprite.name.Substring(5, 1) + str];
-    this.img_lat_num1.sprite = this.dispSp_dic[this.img_lat_num1.sprite.name.Substring(5, 1) + str];
-    this.img_long_info.sprite = this.dispSp_dic["sp_dir_" + this.img_long_info.sprite.name.Substring(4, 1) + str];
-    this.img_long_num3.sprite = this.dispSp_dic[this.img_long_num3.sprite.name.Substring(5, 1) + str];
-    this.img_long_num2.sprite = this.dispSp_dic[this.img_long_num2.sprite.name.Substring(5, 1) + str];
-    this.img_long_num1.sprite = this.dispSp_dic[this.img_long_num1.sprite.name.Substring(5, 1) + str];
-    this.img_lat_do.sprite = this.dispSp_dic["sp_do" + str];
-    this.img_long_do.sprite = this.dispSp_dic["sp_do" + str];
-    this.lat_info.transform.localPosition = this.dispPos_dic["lat_info" + str];
-    this.lat_num2.transform.localPosition = this.dispPos_dic["lat_num2" + str];
-    this.lat_num1.transform.localPosition = this.dispPos_dic["lat_num1" + str];
-    this.long_info.transform.localPosition = this.dispPos_dic["long_info" + str];
-    this.long_num3.transform.localPosition = this.dispPos_dic["long_num3" + str];
-    this.long_num2.transform.localPosition = this.dispPos_dic["long_num2" + str];
-    this.long_num1.transform.localPosition = this.dispPos_dic["long_num1" + str];
-    this.lat_do.transform.localPosition = this.dispPos_dic["lat_do" + str];
-    this.long_do.transform.localPosition = this.dispPos_dic["long_do" + str];
-    string langstr = LANGSTR;
-    switch (langstr)
+      postFix = "_E";
+    this.img_lat_info.sprite = this.dispSp_dic["sp_dir_" + this.img_lat_info.sprite.name.Substring(4, 1) + postFix];
+    this.img_lat_num2.sprite = this.dispSp_dic[this.img_lat_num2.sprite.name.Substring(5, 1) + postFix];
+    this.img_lat_num1.sprite = this.dispSp_dic[this.img_lat_num1.sprite.name.Substring(5, 1) + postFix];
+    this.img_long_info.sprite = this.dispSp_dic["sp_dir_" + this.img_long_info.sprite.name.Substring(4, 1) + postFix];
+    this.img_long_num3.sprite = this.dispSp_dic[this.img_long_num3.sprite.name.Substring(5, 1) + postFix];
+    this.img_long_num2.sprite = this.dispSp_dic[this.img_long_num2.sprite.name.Substring(5, 1) + postFix];
+    this.img_long_num1.sprite = this.dispSp_dic[this.img_long_num1.sprite.name.Substring(5, 1) + postFix];
+    this.img_lat_do.sprite = this.dispSp_dic["sp_do" + postFix];
+    this.img_long_do.sprite = this.dispSp_dic["sp_do" + postFix];
+    this.lat_info.transform.localPosition = this.dispPos_dic["lat_info" + postFix];
+    this.lat_num2.transform.localPosition = this.dispPos_dic["lat_num2" + postFix];
+    this.lat_num1.transform.localPosition = this.dispPos_dic["lat_num1" + postFix];
+    this.long_info.transform.localPosition = this.dispPos_dic["long_info" + postFix];
+    this.long_num3.transform.localPosition = this.dispPos_dic["long_num3" + postFix];
+    this.long_num2.transform.localPosition = this.dispPos_dic["long_num2" + postFix];
+    this.long_num1.transform.localPosition = this.dispPos_dic["long_num1" + postFix];
+    this.lat_do.transform.localPosition = this.dispPos_dic["lat_do" + postFix];
+    this.long_do.transform.localPosition = this.dispPos_dic["long_do" + postFix];
+    switch (LANGSTR)
     {
       case "ja":
         this.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("plate_cover_n35");
         break;
       case "en":
         this.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("plate_cover_n35_E");
-        break;
-      default:
         break;
     }
   }
