@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-#nullable disable
 public class poster_close : MonoBehaviour
 {
     private bool rescale_flg;
@@ -13,7 +12,7 @@ public class poster_close : MonoBehaviour
 
     private void Update()
     {
-        if (this.rescale_flg || !(this.GetComponent<CanvasScaler>().referenceResolution == GameObject.Find("Canvas").GetComponent<CanvasScaler>().referenceResolution))
+        if (this.rescale_flg || this.GetComponent<CanvasScaler>().referenceResolution != GameObject.Find("Canvas").GetComponent<CanvasScaler>().referenceResolution)
             return;
         this.rescale_flg = true;
         this.GetComponent<CanvasGroup>().alpha = 1f;
@@ -21,16 +20,16 @@ public class poster_close : MonoBehaviour
 
     public void closeBtnDw()
     {
-        Object.Destroy((Object)GameObject.Find("poster_panel"));
-        if ((bool)(Object)GameObject.Find("poster_app"))
-            Object.Destroy((Object)GameObject.Find("poster_app"));
-        if ((bool)(Object)GameObject.Find("poster_use"))
-            Object.Destroy((Object)GameObject.Find("poster_use"));
-        if ((bool)(Object)GameObject.Find("poster_setting"))
-            Object.Destroy((Object)GameObject.Find("poster_setting"));
-        if ((bool)(Object)GameObject.Find("poster_sitelink"))
-            Object.Destroy((Object)GameObject.Find("poster_sitelink"));
-        Object.Destroy((Object)this.gameObject);
+        Object.Destroy(GameObject.Find("poster_panel"));
+        if (GameObject.Find("poster_app"))
+            Object.Destroy(GameObject.Find("poster_app"));
+        if (GameObject.Find("poster_use"))
+            Object.Destroy(GameObject.Find("poster_use"));
+        if (GameObject.Find("poster_setting"))
+            Object.Destroy(GameObject.Find("poster_setting"));
+        if (GameObject.Find("poster_sitelink"))
+            Object.Destroy(GameObject.Find("poster_sitelink"));
+        Object.Destroy(this.gameObject);
     }
 
     public void changeLotatePos(string LOTATESTR)

@@ -3,7 +3,6 @@ using TouchScript.Gestures;
 using TouchScript.Gestures.TransformGestures;
 using UnityEngine;
 
-#nullable disable
 public class poster_image : MonoBehaviour
 {
     private float scale_def = 0.1f;
@@ -17,13 +16,13 @@ public class poster_image : MonoBehaviour
     {
         if (SystemMaster.appLang == "en")
         {
-            SpriteRenderer component = this.GetComponent<SpriteRenderer>();
-            component.sprite = Resources.Load<Sprite>(component.sprite.name + "_E");
+            SpriteRenderer spriteRenderer = this.GetComponent<SpriteRenderer>();
+            spriteRenderer.sprite = Resources.Load<Sprite>(spriteRenderer.sprite.name + "_E");
         }
         this.plateTrans = this.transform;
-        if ((double) Screen.width < (double) Screen.height)
+        if (Screen.width < Screen.height)
             return;
-        this.transform.localScale = (Vector3) new Vector2(0.4f, 0.4f);
+        this.transform.localScale = new Vector2(0.4f, 0.4f);
     }
 
     private void OnEnable()
@@ -58,12 +57,12 @@ public class poster_image : MonoBehaviour
 
     private void StateChangedHandle(object sender, EventArgs e)
     {
-        if ((double) this.plateTrans.localScale.x < (double) this.scale_def)
+        if (this.plateTrans.localScale.x < this.scale_def)
         {
             this.plateTrans.position = this.lockposition;
             this.plateTrans.localScale = this.lockscale;
         }
-        else if ((double) this.plateTrans.localScale.x > (double) this.scale_max)
+        else if (this.plateTrans.localScale.x > this.scale_max)
         {
             this.plateTrans.position = this.lockposition;
             this.plateTrans.localScale = this.lockscale;
@@ -85,11 +84,11 @@ public class poster_image : MonoBehaviour
 
     private void resetPos()
     {
-        this.transform.position = (Vector3) new Vector2(0.0f, 0.0f);
-        if ((double) Screen.width < (double) Screen.height)
-            this.transform.localScale = (Vector3) new Vector2(0.3f, 0.3f);
+        this.transform.position = new Vector2(0.0f, 0.0f);
+        if (Screen.width < Screen.height)
+            this.transform.localScale = new Vector2(0.3f, 0.3f);
         else
-            this.transform.localScale = (Vector3) new Vector2(0.4f, 0.4f);
+            this.transform.localScale = new Vector2(0.4f, 0.4f);
     }
 
     public void changeLotatePos(string LOTATESTR) => this.resetPos();
