@@ -156,15 +156,15 @@ public class planets : MonoBehaviour
     /// Dec 90 puts the child at the pivot (y = 0), Dec 0 at 5.26 and Dec -90 at 10.52. RA 0 rotates
     /// the pivot to 90°, and RA 90 to 0°.
     /// </summary>
-    private void movePlanet(GameObject PLANETOBJ, float RA, float RAD){
+    private void movePlanet(GameObject PLANETOBJ, float RA, float DEC){
         var r = 5.26f;
         var PLANETGAM = PLANETOBJ.transform.GetChild(0).gameObject;
         var myrot = PLANETOBJ.transform;
-        var myrot2 = PLANETGAM.transform;
+        var imgTrans = PLANETGAM.transform;
         var nowAngle = myrot.eulerAngles;
         // RA increases clockwise from the top, so the angle is negated and offset by 90.
         nowAngle.z = -RA+90f;
-        myrot2.localPosition = new Vector3(0f, r-r*RAD/90f, 0f);
+        imgTrans.localPosition = new Vector3(0f, r-r*DEC/90f, 0f);
         myrot.localRotation = Quaternion.Euler(nowAngle);
     }
 
@@ -178,8 +178,7 @@ public class planets : MonoBehaviour
         if (calDATETIME.Hour < 9){
             calDATETIME = calDATETIME.AddDays(-1);
         }
-        var CalDateStr = calDATETIME.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
-        return CalDateStr;        
+        return calDATETIME.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
     }
 
     /// <summary>
@@ -218,8 +217,7 @@ public class planets : MonoBehaviour
     /// Blank lines are skipped, and a repeated date makes Add throw.
     /// </summary>
     private void loadProperData(){
-        var properMotionTxt = new TextAsset();
-        properMotionTxt =Resources.Load("2018-28",typeof(TextAsset)) as TextAsset;
+        var properMotionTxt = Resources.Load("2018-28",typeof(TextAsset)) as TextAsset;
         var properMotionTxtArray = properMotionTxt.text.Split('\n');
         int lineCnt = properMotionTxtArray.Length;
 

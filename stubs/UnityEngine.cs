@@ -212,7 +212,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         public string text { get; }
-        public TextAsset() { }
         public TextAsset(string text) { this.text = text; }
     }
 
