@@ -295,17 +295,16 @@ public class poster_setting : MonoBehaviour {
     void changeStateAreaList(ListCity LIST)
     {
         // Handles a city row being picked; the chosen index sets area name and lat/long.
-        string dbgLog = "select index :"+LIST.SelectedIndex;
-        SystemMaster.logScroll(dbgLog);
+        SystemMaster.logScroll("select index :"+LIST.SelectedIndex);
 
-        string aA="";
-        // An index outside 0..4 leaves aA empty and sends the previous lat/long.
+        string areaStr="";
+        // An index outside 0..4 leaves areaStr empty and sends the previous lat/long.
         switch (LIST.SelectedIndex) {   //　▼ListCityTableと順序を綿密にsync_すること!
-            case 0 : aA="tokyo";   inLat=35; inLong=140; break;
-            case 1 : aA="nagoya";  inLat=35; inLong=137; break;
-            case 2 : aA="osaka";   inLat=35; inLong=136; break;
-            case 3 : aA="akashi";  inLat=35; inLong=135; break;
-            case 4 : aA="fukuoka"; inLat=34; inLong=130; break;
+            case 0 : areaStr="tokyo";   inLat=35; inLong=140; break;
+            case 1 : areaStr="nagoya";  inLat=35; inLong=137; break;
+            case 2 : areaStr="osaka";   inLat=35; inLong=136; break;
+            case 3 : areaStr="akashi";  inLat=35; inLong=135; break;
+            case 4 : areaStr="fukuoka"; inLat=34; inLong=130; break;
         }
         // Setting the scroller dates below can fire their change handlers, which call manualSet
         // and clear the selection.
@@ -315,7 +314,7 @@ public class poster_setting : MonoBehaviour {
 
         // Runs after the scrollers are updated, so this city choice is the last one SystemMaster
         // receives.
-        SystemMaster.changeArea(aA, inLat, inLong);
+        SystemMaster.changeArea(areaStr, inLat, inLong);
     }
 
 
@@ -327,20 +326,20 @@ public class poster_setting : MonoBehaviour {
 
     //■■■■■■■■■■■■■■■■■■■■■■■■■
     public void changeLotatePos(string LOTATESTR) {
-        GameObject objTmp  = GameObject.Find("panels");
-        GameObject objTmp02 = GameObject.Find("QR");
-        GameObject objTmp03 = GameObject.Find("langage");
+        GameObject panelsObj = GameObject.Find("panels");
+        GameObject qrObj = GameObject.Find("QR");
+        GameObject langageObj = GameObject.Find("langage");
         // "portlate" is the literal portrait key; any other string except "landscape" changes
         // nothing.
         if(LOTATESTR == "portlate") {
-            objTmp.gameObject.GetComponent<RectTransform>().localPosition = new Vector2(0, 121);
-            objTmp02.gameObject.GetComponent<RectTransform>().localPosition = new Vector2(120, -229);
-            objTmp03.gameObject.GetComponent<RectTransform>().localPosition = new Vector2(-160, -193);
+            panelsObj.GetComponent<RectTransform>().localPosition = new Vector2(0, 121);
+            qrObj.GetComponent<RectTransform>().localPosition = new Vector2(120, -229);
+            langageObj.GetComponent<RectTransform>().localPosition = new Vector2(-160, -193);
         }
         if(LOTATESTR == "landscape") {
-            objTmp.gameObject.GetComponent<RectTransform>().localPosition = new Vector2(-124, 0);
-            objTmp02.gameObject.GetComponent<RectTransform>().localPosition = new Vector2(279, 50);
-            objTmp03.gameObject.GetComponent<RectTransform>().localPosition = new Vector2(283, -205);
+            panelsObj.GetComponent<RectTransform>().localPosition = new Vector2(-124, 0);
+            qrObj.GetComponent<RectTransform>().localPosition = new Vector2(279, 50);
+            langageObj.GetComponent<RectTransform>().localPosition = new Vector2(283, -205);
         }
     }
 
@@ -364,7 +363,7 @@ public class poster_setting : MonoBehaviour {
         textTex_dic["Text_lang"].text = textStr_dic["Text_lang"+PostFix];
 
         //  +++++ 緯度経度：リスト内文字変更 +++++
-        int temp; temp = ListCityTable.SelectedIndex;
+        int lastIndex = ListCityTable.SelectedIndex;
         ListCityTable.DataSource.Clear();
         // The postfix picks the table: "" for Japanese, "_E" for English.
         string[,] areaArgs = textCity_dic["areaArgs"+PostFix];
@@ -374,7 +373,7 @@ public class poster_setting : MonoBehaviour {
             ListCityTable.DataSource.Add(sampleData);
         }
         // A manual (-1) selection is left cleared.
-        if(temp>=0){ ListCityTable.SelectedIndex = temp; }
+        if(lastIndex>=0){ ListCityTable.SelectedIndex = lastIndex; }
 
         //  +++++ 問い合わせ：言語別文字サイズ調整 +++++
         GameObject qrObj = GameObject.Find("QR");
@@ -386,14 +385,14 @@ public class poster_setting : MonoBehaviour {
                 textTex_dic["Text_ti_LatLong"].fontSize = 20;
                 textTex_dic["Text_Switch_locate"].fontSize = 24;
                 textTex_dic["Text_Scroller_LatLong"].fontSize = 24;
-                qrObj.gameObject.GetComponent<CanvasGroup>().alpha = 1; 
+                qrObj.GetComponent<CanvasGroup>().alpha = 1; 
             break;
             case "en":  
                 textTex_dic["Text_Switch_proper"].fontSize = 20;
                 textTex_dic["Text_ti_LatLong"].fontSize = 18;
                 textTex_dic["Text_Switch_locate"].fontSize = 20;
                 textTex_dic["Text_Scroller_LatLong"].fontSize = 20;
-                qrObj.gameObject.GetComponent<CanvasGroup>().alpha = 0; 
+                qrObj.GetComponent<CanvasGroup>().alpha = 0; 
             break;
         }
     }

@@ -28,7 +28,6 @@ namespace UnityEngine
         internal readonly Func<GameObject> prefabBuild;
 
         public Transform transform { get; }
-        public GameObject gameObject => this;
         public bool activeSelf => activeSelfValue;
         public bool activeInHierarchy => activeSelfValue && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
