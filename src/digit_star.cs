@@ -51,29 +51,29 @@ public class digit_star : MonoBehaviour {
 
 	//-------------------------
 	public void onClick(GameObject GMOBJ=null){
-		bool _boolFLAG = false;
+		bool _toggleFLAG = false;
 
 		// On mobile the whole panel acts as the toggle, while on desktop only the star does. If
 		// GMOBJ is null, reading its name throws.
 		if(GMOBJ.name == "dispYMD" && SystemMaster.isMobile == true){
-			_boolFLAG = true;
+			_toggleFLAG = true;
 		}else if(GMOBJ.name == "dispHN" && SystemMaster.isMobile == true){
-			_boolFLAG = true;
+			_toggleFLAG = true;
 		}else if(GMOBJ.name == "bk" && SystemMaster.isMobile == true){
-			_boolFLAG = true;
+			_toggleFLAG = true;
 		}else if(GMOBJ.name == "disp_star"){
-			_boolFLAG = true;
+			_toggleFLAG = true;
 		}
 
 		// Toggling is ignored while the plate is rolling. Turning it on snaps back to real time
 		// through flucMove("clock", ...).
-		if(_boolFLAG == true && starplate.GetComponent<starplate>().isRolling == false){
+		if(_toggleFLAG == true && starplate.isRolling == false){
 			if(starplate.clock_flag == true){
 				star_image.sprite = sp_off;
 				starplate.clock_flag = false;
 			}else{
 				star_image.sprite = sp_on;
-				starplate.GetComponent<starplate>().flucMove("clock",0,true);
+				starplate.flucMove("clock",0,true);
 				starplate.clock_flag = true;
 			}
 		}

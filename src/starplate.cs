@@ -62,8 +62,7 @@ public class starplate : MonoBehaviour {
     //■■■■■■■■■■■■■■■■■■■■■■■■■
     void Start() {
         // Aligns the dial to the app clock without animation at start.
-        System.DateTime localTime = this.clockmaster.date_app;
-        setRollPlate(localTime, false);
+        setRollPlate(this.clockmaster.date_app, false);
     }
 
 
@@ -112,7 +111,7 @@ public class starplate : MonoBehaviour {
             }
         }
         // The star display refreshes after the clock state changes.
-        this.digit_star.GetComponent<digit_star>().starState();
+        this.digit_star.starState();
     }
 
 
@@ -135,8 +134,7 @@ public class starplate : MonoBehaviour {
             if(TRG=="clock"){   clockState(true);   }
             else                {   clockState(false);  }
 
-            System.DateTime mDate = this.clockmaster.flucTime(TRG, VAL);
-            setRollPlate(mDate, ANIMFLAG);
+            setRollPlate(this.clockmaster.flucTime(TRG, VAL), ANIMFLAG);
         }
     }
     
@@ -170,8 +168,7 @@ public class starplate : MonoBehaviour {
         //  マーカー位置移動
         Vector3 pos_TIME = marker_time.transform.localEulerAngles;
         // The time marker always follows the current clock, not the shown date.
-        System.DateTime currentTime = this.clockmaster.date_current;
-        pos_TIME.z = getRollTime(currentTime, "TIME");
+        pos_TIME.z = getRollTime(this.clockmaster.date_current, "TIME");
 
         Vector3 pos_DAY = marker_date.transform.localEulerAngles;
         pos_DAY.z = getRollTime(DATETIME, "DAY");
